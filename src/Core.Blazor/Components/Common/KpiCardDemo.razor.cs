@@ -1,0 +1,5 @@
+namespace Core.Blazor.Components.Common;
+
+public partial class KpiCardDemo
+{
+}

@@ -1,0 +1,10 @@
+using Microsoft.AspNetCore.Components;
+
+
+namespace Core.Blazor.Components.Layout;
+
+
+public partial class MarketingFooter : ComponentBase
+{
+    [Parameter] public RenderFragment? ChildContent { get; set; }
+}

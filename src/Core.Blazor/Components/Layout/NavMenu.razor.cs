@@ -1,0 +1,131 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
+
+namespace Core.Blazor.Components.Layout
+{
+    public class NavMenu : ComponentBase
+    {
+        [Parameter]
+        public string AppName { get; set; } = "Portal";
+        private bool collapseNavMenu = true;
+
+        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        {
+            __builder.OpenElement(0, "div");
+            __builder.AddAttribute(1, "class", "top-row ps-3 navbar navbar-dark");
+                __builder.OpenElement(2, "div");
+                __builder.AddAttribute(3, "class", "container-fluid");
+                    __builder.OpenElement(4, "a");
+                    __builder.AddAttribute(5, "class", "navbar-brand");
+                    __builder.AddAttribute(6, "href");
+                    __builder.AddContent(7, AppName);
+                    __builder.CloseElement();
+                    __builder.AddMarkupContent(8, "\n        ");
+                    __builder.OpenElement(9, "button");
+                    __builder.AddAttribute(10, "title", "Navigation menu");
+                    __builder.AddAttribute(11, "class", "navbar-toggler");
+                    __builder.AddAttribute<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(12, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new System.Action(ToggleNavMenu)));
+                    __builder.AddMarkupContent(13, "<span class=\"navbar-toggler-icon\"></span>");
+                    __builder.CloseElement();
+                __builder.CloseElement();
+            __builder.CloseElement();
+            if ((collapseNavMenu))
+            {
+                __builder.OpenElement(14, "div");
+                __builder.AddAttribute(15, "class", "nav-scrollable");
+                __builder.AddAttribute(16, "onclick", "ToggleNavMenu()");
+                    __builder.OpenElement(17, "nav");
+                    __builder.AddAttribute(18, "class", "flex-column");
+                    __builder.AddContent(19, NavMenuItems);
+                    __builder.CloseElement();
+                __builder.CloseElement();
+            }
+            __builder.AddMarkupContent(20, @"<style>
+    .navbar-toggler {
+        background-color: rgba(255, 255, 255, 0.1);
+    }
+
+    .top-row {
+        height: 3.5rem;
+        background-color: rgba(0,0,0,0.4);
+    }
+
+    .navbar-brand {
+        font-size: 1.1rem;
+    }
+
+    .bi {
+        display: inline-block;
+        position: relative;
+        width: 16px;
+        height: 16px;
+        margin-right: 0.75rem;
+        top: -1px;
+    }
+
+    .nav-item {
+        font-size: 0.9rem;
+        padding-bottom: 0.5rem;
+    }
+
+        .nav-item:first-of-type {
+            padding-top: 1rem;
+        }
+
+        .nav-item:last-of-type {
+            padding-bottom: 1rem;
+        }
+
+        .nav-item ::deep .nav-link {
+            color: #d7d7d7;
+            border-radius: 4px;
+            height: 3rem;
+            display: flex;
+            align-items: center;
+            line-height: 3rem;
+        }
+
+            .nav-item ::deep .nav-link.active {
+                background-color: rgba(255,255,255,0.37);
+                color: white;
+            }
+
+            .nav-item ::deep .nav-link:hover {
+                background-color: rgba(255,255,255,0.1);
+                color: white;
+            }
+
+    .nav-scrollable {
+        display: block;
+        overflow-y: auto;
+    }
+
+    @media (max-width: 640.98px) {
+        .navbar-toggler {
+            display: none;
+        }
+
+        .collapse {
+            display: block;
+        }
+    }
+
+    @media (min-width: 641px) {
+        .nav-scrollable {
+            height: calc(100vh - 3.5rem);
+            overflow-y: auto;
+        }
+    }
+</style>");
+        }
+        #pragma warning restore 1998
+        [Microsoft.AspNetCore.Components.ParameterAttribute]
+        public Microsoft.AspNetCore.Components.RenderFragment NavMenuItems { get; set; }
+        #pragma warning disable 1998
+        private void ToggleNavMenu()
+        {
+            collapseNavMenu = !collapseNavMenu;
+        }
+    }
+}
+#pragma warning restore 1591
