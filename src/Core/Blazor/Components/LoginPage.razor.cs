@@ -85,7 +85,7 @@ public class LoginPage : ComponentBase
             formBuilder.OpenElement(35, "div");
             formBuilder.AddAttribute(36, "class", "mb-3");
             formBuilder.OpenComponent<TelerikTextBox>(37);
-            formBuilder.AddComponentParameter(38, "InputType", "InputType.Password");
+            formBuilder.AddComponentParameter(38, "InputType", InputType.Password);
             formBuilder.AddComponentParameter(39, "Value", _loginModel.Password);
             formBuilder.AddComponentParameter(40, "ValueChanged", EventCallback.Factory.Create<string>(this, (string value) => { _loginModel.Password = value; }));
             formBuilder.AddComponentParameter(41, "ValueExpression", (Expression<Func<string>>)(() => _loginModel.Password));

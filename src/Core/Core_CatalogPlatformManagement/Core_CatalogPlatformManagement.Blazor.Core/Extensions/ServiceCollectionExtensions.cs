@@ -1,9 +1,11 @@
 using System.Text;
 using Core.Blazor.Configuration;
 using Core.Blazor.Services;
+using Core.Logging;
 using Microsoft.AspNetCore.Authentication.JwtBearer;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.Extensions.Options;
 using Microsoft.IdentityModel.Tokens;
 
@@ -68,6 +70,7 @@ public static class ServiceCollectionExtensions
         });
 
         // Add authentication services
+        services.TryAddSingleton<ICoreLoggerFactory, CoreLoggerFactory>();
         services.AddScoped<AuthService>();
 
         return services;

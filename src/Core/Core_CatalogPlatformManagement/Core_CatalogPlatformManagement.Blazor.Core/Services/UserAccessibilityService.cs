@@ -6,6 +6,18 @@ using System.Globalization;
 namespace Core.Blazor.Services;
 
 /// <summary>
+/// Loads the signed-in user's accessibility preferences and applies them as CSS variables.
+/// </summary>
+public interface IUserAccessibilityService
+{
+    /// <summary>
+    /// Loads preferences from the preferences endpoint (if configured) and applies them to the portal.
+    /// </summary>
+    /// <returns>Task</returns>
+    Task LoadAndApplyAsync(CancellationToken cancellationToken = default);
+}
+
+/// <summary>
 /// Options for loading the signed-in user's preferences (theme mode + accessibility flags).
 /// </summary>
 public sealed class UserAccessibilityOptions
