@@ -215,6 +215,14 @@ public class RegistrationTests
         Assert.True((await authorization.AuthorizeAsync(User("Staff"), null, policy)).Succeeded);
         Assert.False((await authorization.AuthorizeAsync(User("Student"), null, policy)).Succeeded);
         Assert.False((await authorization.AuthorizeAsync(new ClaimsPrincipal(new ClaimsIdentity("jwt")), null, "StaffOnly")).Succeeded);
+
+        provider = new ServiceCollection().AddLogging().AddBlazorUserTypePolicy("StaffOnly", "Staff").AddBlazorUserTypePolicy("StudentOnly", "Student").BuildServiceProvider();
+        authorization = provider.GetRequiredService<IAuthorizationService>();
+        policy = await provider.GetRequiredService<IAuthorizationPolicyProvider>().GetDefaultPolicyAsync();
+        Assert.True((await authorization.AuthorizeAsync(User("Staff"), null, policy)).Succeeded);
+        Assert.True((await authorization.AuthorizeAsync(User("Student"), null, policy)).Succeeded);
+        Assert.False((await authorization.AuthorizeAsync(User("Org"), null, policy)).Succeeded);
+        Assert.False((await authorization.AuthorizeAsync(User("Student"), null, "StaffOnly")).Succeeded);
     }
 
     [Fact]

@@ -3,6 +3,8 @@ using Core.Blazor.Configuration;
 using Core.Blazor.Services;
 using Core.Logging;
 using Microsoft.AspNetCore.Authentication.JwtBearer;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Authorization.Infrastructure;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
@@ -92,7 +94,15 @@ public static class ServiceCollectionExtensions
             options.AddPolicy(policyName, policy =>
                 policy.RequireClaim("UserType", userType));
 
-            options.DefaultPolicy = options.GetPolicy(policyName);
+            // The default policy accepts every user type registered so far, not only this one
+            var userTypes = options.DefaultPolicy.Requirements
+                .OfType<ClaimsAuthorizationRequirement>()
+                .Where(r => r.ClaimType == "UserType")
+                .SelectMany(r => r.AllowedValues ?? [])
+                .Append(userType);
+            options.DefaultPolicy = new AuthorizationPolicyBuilder()
+                .RequireClaim("UserType", userTypes)
+                .Build();
         });
 
         return services;
