@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 
 namespace Core.Blazor.Components.Layout
@@ -9,38 +10,38 @@ namespace Core.Blazor.Components.Layout
         public string AppName { get; set; } = "Portal";
         private bool collapseNavMenu = true;
 
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "div");
-            __builder.AddAttribute(1, "class", "top-row ps-3 navbar navbar-dark");
-                __builder.OpenElement(2, "div");
-                __builder.AddAttribute(3, "class", "container-fluid");
-                    __builder.OpenElement(4, "a");
-                    __builder.AddAttribute(5, "class", "navbar-brand");
-                    __builder.AddAttribute(6, "href");
-                    __builder.AddContent(7, AppName);
-                    __builder.CloseElement();
-                    __builder.AddMarkupContent(8, "\n        ");
-                    __builder.OpenElement(9, "button");
-                    __builder.AddAttribute(10, "title", "Navigation menu");
-                    __builder.AddAttribute(11, "class", "navbar-toggler");
-                    __builder.AddAttribute<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(12, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new System.Action(ToggleNavMenu)));
-                    __builder.AddMarkupContent(13, "<span class=\"navbar-toggler-icon\"></span>");
-                    __builder.CloseElement();
-                __builder.CloseElement();
-            __builder.CloseElement();
-            if ((collapseNavMenu))
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "class", "top-row ps-3 navbar navbar-dark");
+                builder.OpenElement(2, "div");
+                builder.AddAttribute(3, "class", "container-fluid");
+                    builder.OpenElement(4, "a");
+                    builder.AddAttribute(5, "class", "navbar-brand");
+                    builder.AddAttribute(6, "href");
+                    builder.AddContent(7, AppName);
+                    builder.CloseElement();
+                    builder.AddMarkupContent(8, "\n        ");
+                    builder.OpenElement(9, "button");
+                    builder.AddAttribute(10, "title", "Navigation menu");
+                    builder.AddAttribute(11, "class", "navbar-toggler");
+                    builder.AddAttribute(12, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ToggleNavMenu));
+                    builder.AddMarkupContent(13, "<span class=\"navbar-toggler-icon\"></span>");
+                    builder.CloseElement();
+                builder.CloseElement();
+            builder.CloseElement();
+            if (collapseNavMenu)
             {
-                __builder.OpenElement(14, "div");
-                __builder.AddAttribute(15, "class", "nav-scrollable");
-                __builder.AddAttribute(16, "onclick", "ToggleNavMenu()");
-                    __builder.OpenElement(17, "nav");
-                    __builder.AddAttribute(18, "class", "flex-column");
-                    __builder.AddContent(19, NavMenuItems);
-                    __builder.CloseElement();
-                __builder.CloseElement();
+                builder.OpenElement(14, "div");
+                builder.AddAttribute(15, "class", "nav-scrollable");
+                builder.AddAttribute(16, "onclick", "ToggleNavMenu()");
+                    builder.OpenElement(17, "nav");
+                    builder.AddAttribute(18, "class", "flex-column");
+                    builder.AddContent(19, NavMenuItems);
+                    builder.CloseElement();
+                builder.CloseElement();
             }
-            __builder.AddMarkupContent(20, @"<style>
+            builder.AddMarkupContent(20, @"<style>
     .navbar-toggler {
         background-color: rgba(255, 255, 255, 0.1);
     }
@@ -118,14 +119,11 @@ namespace Core.Blazor.Components.Layout
     }
 </style>");
         }
-        #pragma warning restore 1998
-        [Microsoft.AspNetCore.Components.ParameterAttribute]
-        public Microsoft.AspNetCore.Components.RenderFragment NavMenuItems { get; set; }
-        #pragma warning disable 1998
+        [Parameter]
+        public RenderFragment NavMenuItems { get; set; }
         private void ToggleNavMenu()
         {
             collapseNavMenu = !collapseNavMenu;
         }
     }
 }
-#pragma warning restore 1591

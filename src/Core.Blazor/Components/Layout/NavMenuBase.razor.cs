@@ -1,19 +1,19 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 
 namespace Core.Blazor.Components.Layout
 {
     public class NavMenuBase : ComponentBase
     {
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "nav");
-            __builder.AddAttribute(1, "class", "core-navmenu");
-            __builder.AddContent(2, MenuItems);
-            __builder.CloseElement();
+            builder.OpenElement(0, "nav");
+            builder.AddAttribute(1, "class", "core-navmenu");
+            builder.AddContent(2, MenuItems);
+            builder.CloseElement();
         }
 
-        #pragma warning restore 1998
         [Parameter]
-        public Microsoft.AspNetCore.Components.RenderFragment MenuItems { get; set; }
+        public RenderFragment MenuItems { get; set; }
     }
 }

@@ -1,33 +1,33 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 
 namespace Core.Blazor.Components.Layout
 {
     public class PageHeader : ComponentBase
     {
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "div");
-            __builder.AddAttribute(1, "class", "core-page-header");
-            if ((Title is not null))
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "class", "core-page-header");
+            if (Title is not null)
             {
-                __builder.OpenElement(2, "h1");
-                __builder.AddAttribute(3, "class", "core-page-header-title");
-                __builder.AddContent(4, Title);
-                __builder.CloseElement();
+                builder.OpenElement(2, "h1");
+                builder.AddAttribute(3, "class", "core-page-header-title");
+                builder.AddContent(4, Title);
+                builder.CloseElement();
             }
 
-            if ((ChildContent is not null))
+            if (ChildContent is not null)
             {
-                __builder.AddContent(5, ChildContent);
+                builder.AddContent(5, ChildContent);
             }
 
-            __builder.CloseElement();
+            builder.CloseElement();
         }
 
-        #pragma warning restore 1998
         [Parameter]
         public string Title { get; set; }
         [Parameter]
-        public Microsoft.AspNetCore.Components.RenderFragment ChildContent { get; set; }
+        public RenderFragment ChildContent { get; set; }
     }
 }

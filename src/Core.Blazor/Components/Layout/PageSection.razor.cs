@@ -1,19 +1,19 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 
 namespace Core.Blazor.Components.Layout
 {
     public class PageSection : ComponentBase
     {
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "section");
-            __builder.AddAttribute(1, "class", "core-page-section");
-            __builder.AddContent(2, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(0, "section");
+            builder.AddAttribute(1, "class", "core-page-section");
+            builder.AddContent(2, ChildContent);
+            builder.CloseElement();
         }
 
-        #pragma warning restore 1998
         [Parameter]
-        public Microsoft.AspNetCore.Components.RenderFragment ChildContent { get; set; }
+        public RenderFragment ChildContent { get; set; }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Core.Blazor.Services;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Core.Blazor.Components.Layout
@@ -12,53 +13,52 @@ namespace Core.Blazor.Components.Layout
         private bool _drawerExpanded = true;
         private bool _drawerExpandedSeeded;
 
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "div");
-            __builder.AddAttribute(1, "class", "core-portal-shell " + ShellCssClass + " " + ((CompactNavRail ? "core-portal-shell--compact-nav-rail" : "")));
-            __builder.OpenComponent<Core.Blazor.Components.Layout.IdentityBar>(2);
-            __builder.CloseComponent();
-            __builder.AddMarkupContent(3, "\n    ");
-            __builder.OpenComponent<Core.Blazor.Components.Layout.AppBar>(4);
-            __builder.AddComponentParameter(5, "TenantName", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(TenantName));
-            __builder.AddComponentParameter(6, "UserName", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(UserName));
-            __builder.AddComponentParameter(7, "TopMenuItems", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.IReadOnlyList<Core.Blazor.Components.Layout.PortalTopMenuItem>>(TopMenuItems));
-            __builder.AddComponentParameter(8, "AppBarPrimaryNavContent", AppBarPrimaryNavContent);
-            __builder.AddComponentParameter(9, "BrandContent", BrandContent);
-            __builder.AddComponentParameter(10, "ShowUserMenu", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(ShowUserMenu));
-            __builder.AddComponentParameter(11, "ShowTenantAdministration", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(ShowTenantAdministration));
-            __builder.AddComponentParameter(12, "ShowFontSizeControl", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(ShowFontSizeControl));
-            __builder.AddComponentParameter(13, "ShowThemeToggle", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(ShowThemeToggle));
-            __builder.AddComponentParameter(14, "ProfileUrl", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(ProfileUrl));
-            __builder.AddComponentParameter(15, "CompanyProfileUrl", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(CompanyProfileUrl));
-            __builder.AddComponentParameter(16, "PortalUsersUrl", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(PortalUsersUrl));
-            __builder.AddComponentParameter(17, "SignOutUrl", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(SignOutUrl));
-            __builder.CloseComponent();
-            __builder.AddMarkupContent(18, "\n    ");
-            __builder.OpenComponent<Core.Blazor.Components.Layout.DrawerHost>(19);
-            __builder.AddComponentParameter(20, "NavMenuFragment", this.NavMenu);
-            __builder.AddComponentParameter(21, "Expanded", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(!CompactNavRail && _drawerExpanded));
-            __builder.AddComponentParameter(22, "ExpandedChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<bool>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<bool>(this, OnDrawerExpandedChanged)));
-            __builder.AddComponentParameter(23, "MiniMode", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(CompactNavRail || DrawerMiniMode));
-            __builder.AddComponentParameter(24, "ShowViewportDrawerToggle", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(ShowViewportDrawerToggle));
-            __builder.AddComponentParameter(25, "FixedNavRail", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(CompactNavRail));
-            __builder.AddAttribute(26, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
-                __builder2.OpenElement(27, "main");
-                __builder2.AddAttribute(28, "class", "portal-content");
-                __builder2.AddContent(29, ChildContent);
-                __builder2.CloseElement();
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "class", "core-portal-shell " + ShellCssClass + " " + (CompactNavRail ? "core-portal-shell--compact-nav-rail" : ""));
+            builder.OpenComponent<IdentityBar>(2);
+            builder.CloseComponent();
+            builder.AddMarkupContent(3, "\n    ");
+            builder.OpenComponent<AppBar>(4);
+            builder.AddComponentParameter(5, "TenantName", TenantName);
+            builder.AddComponentParameter(6, "UserName", UserName);
+            builder.AddComponentParameter(7, "TopMenuItems", TopMenuItems);
+            builder.AddComponentParameter(8, "AppBarPrimaryNavContent", AppBarPrimaryNavContent);
+            builder.AddComponentParameter(9, "BrandContent", BrandContent);
+            builder.AddComponentParameter(10, "ShowUserMenu", ShowUserMenu);
+            builder.AddComponentParameter(11, "ShowTenantAdministration", ShowTenantAdministration);
+            builder.AddComponentParameter(12, "ShowFontSizeControl", ShowFontSizeControl);
+            builder.AddComponentParameter(13, "ShowThemeToggle", ShowThemeToggle);
+            builder.AddComponentParameter(14, "ProfileUrl", ProfileUrl);
+            builder.AddComponentParameter(15, "CompanyProfileUrl", CompanyProfileUrl);
+            builder.AddComponentParameter(16, "PortalUsersUrl", PortalUsersUrl);
+            builder.AddComponentParameter(17, "SignOutUrl", SignOutUrl);
+            builder.CloseComponent();
+            builder.AddMarkupContent(18, "\n    ");
+            builder.OpenComponent<DrawerHost>(19);
+            builder.AddComponentParameter(20, "NavMenuFragment", this.NavMenu);
+            builder.AddComponentParameter(21, "Expanded", !CompactNavRail && _drawerExpanded);
+            builder.AddComponentParameter(22, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, OnDrawerExpandedChanged));
+            builder.AddComponentParameter(23, "MiniMode", CompactNavRail || DrawerMiniMode);
+            builder.AddComponentParameter(24, "ShowViewportDrawerToggle", ShowViewportDrawerToggle);
+            builder.AddComponentParameter(25, "FixedNavRail", CompactNavRail);
+            builder.AddAttribute(26, "ChildContent", (RenderFragment)(contentBuilder => {
+                contentBuilder.OpenElement(27, "main");
+                contentBuilder.AddAttribute(28, "class", "portal-content");
+                contentBuilder.AddContent(29, ChildContent);
+                contentBuilder.CloseElement();
             }
             ));
-            __builder.CloseComponent();
-            __builder.AddMarkupContent(30, "\n    ");
-            __builder.OpenComponent<Core.Blazor.Components.Layout.PoweredByFooter>(31);
-            __builder.AddComponentParameter(32, "ProductArea", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(ProductArea));
-            __builder.AddComponentParameter(33, "ShowPoweredByLine", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(ShowPoweredByLine));
-            __builder.CloseComponent();
-            __builder.CloseElement();
+            builder.CloseComponent();
+            builder.AddMarkupContent(30, "\n    ");
+            builder.OpenComponent<PoweredByFooter>(31);
+            builder.AddComponentParameter(32, "ProductArea", ProductArea);
+            builder.AddComponentParameter(33, "ShowPoweredByLine", ShowPoweredByLine);
+            builder.CloseComponent();
+            builder.CloseElement();
         }
 
-        #pragma warning restore 1998
         [Parameter]
         public RenderFragment NavMenu { get; set; }
         [Parameter]

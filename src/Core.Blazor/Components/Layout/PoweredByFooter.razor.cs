@@ -2,60 +2,60 @@ namespace Core.Blazor.Components.Layout
 {
     using System;
     using Microsoft.AspNetCore.Components;
+    using Microsoft.AspNetCore.Components.Rendering;
 
     public class PoweredByFooter : ComponentBase
     {
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "footer");
-            __builder.AddAttribute(1, "class", "core-powered-by");
-            __builder.AddAttribute(2, "role", "contentinfo");
-            __builder.AddAttribute(3, "aria-label", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(FooterAriaLabel));
-            __builder.OpenElement(4, "div");
-            __builder.AddAttribute(5, "class", "core-powered-by-main");
-            if ((ShowPoweredByLine))
+            builder.OpenElement(0, "footer");
+            builder.AddAttribute(1, "class", "core-powered-by");
+            builder.AddAttribute(2, "role", "contentinfo");
+            builder.AddAttribute(3, "aria-label", FooterAriaLabel);
+            builder.OpenElement(4, "div");
+            builder.AddAttribute(5, "class", "core-powered-by-main");
+            if (ShowPoweredByLine)
             {
-                __builder.OpenElement(6, "span");
-                __builder.AddAttribute(7, "class", "core-powered-by-line");
-                __builder.AddMarkupContent(8, "\n                Powered by\n                ");
-                __builder.OpenElement(9, "a");
-                __builder.AddAttribute(10, "class", "core-powered-by-link");
-                __builder.AddAttribute(11, "href", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(PlatformUrl));
-                __builder.AddAttribute(12, "target", "_blank");
-                __builder.AddAttribute(13, "rel", "noopener noreferrer");
-                __builder.AddContent(14, ResolvedPlatformName);
-                __builder.CloseElement();
-                __builder.AddMarkupContent(15, ".\n            ");
-                __builder.CloseElement();
+                builder.OpenElement(6, "span");
+                builder.AddAttribute(7, "class", "core-powered-by-line");
+                builder.AddMarkupContent(8, "\n                Powered by\n                ");
+                builder.OpenElement(9, "a");
+                builder.AddAttribute(10, "class", "core-powered-by-link");
+                builder.AddAttribute(11, "href", PlatformUrl);
+                builder.AddAttribute(12, "target", "_blank");
+                builder.AddAttribute(13, "rel", "noopener noreferrer");
+                builder.AddContent(14, ResolvedPlatformName);
+                builder.CloseElement();
+                builder.AddMarkupContent(15, ".\n            ");
+                builder.CloseElement();
             }
 
-            __builder.OpenElement(16, "span");
-            __builder.AddAttribute(17, "class", "core-powered-by-line");
-            __builder.AddMarkupContent(18, "\n            Copyright &copy;");
-            __builder.AddContent(19, ResolvedCopyrightYear);
-            __builder.AddMarkupContent(20, " by\n            ");
-            __builder.OpenElement(21, "a");
-            __builder.AddAttribute(22, "class", "core-powered-by-link");
-            __builder.AddAttribute(23, "href", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(CompanyUrl));
-            __builder.AddAttribute(24, "target", "_blank");
-            __builder.AddAttribute(25, "rel", "noopener noreferrer");
-            __builder.AddContent(26, CompanyName);
-            __builder.CloseElement();
-            __builder.AddMarkupContent(27, ",\n            All Rights Reserved.\n        ");
-            __builder.CloseElement();
-            __builder.CloseElement();
-            if ((ChildContent is not null))
+            builder.OpenElement(16, "span");
+            builder.AddAttribute(17, "class", "core-powered-by-line");
+            builder.AddMarkupContent(18, "\n            Copyright &copy;");
+            builder.AddContent(19, ResolvedCopyrightYear);
+            builder.AddMarkupContent(20, " by\n            ");
+            builder.OpenElement(21, "a");
+            builder.AddAttribute(22, "class", "core-powered-by-link");
+            builder.AddAttribute(23, "href", CompanyUrl);
+            builder.AddAttribute(24, "target", "_blank");
+            builder.AddAttribute(25, "rel", "noopener noreferrer");
+            builder.AddContent(26, CompanyName);
+            builder.CloseElement();
+            builder.AddMarkupContent(27, ",\n            All Rights Reserved.\n        ");
+            builder.CloseElement();
+            builder.CloseElement();
+            if (ChildContent is not null)
             {
-                __builder.OpenElement(28, "div");
-                __builder.AddAttribute(29, "class", "core-powered-by-extra");
-                __builder.AddContent(30, ChildContent);
-                __builder.CloseElement();
+                builder.OpenElement(28, "div");
+                builder.AddAttribute(29, "class", "core-powered-by-extra");
+                builder.AddContent(30, ChildContent);
+                builder.CloseElement();
             }
 
-            __builder.CloseElement();
+            builder.CloseElement();
         }
 
-        #pragma warning restore 1998
         [Parameter]
         public string ProductArea { get; set; } = "";
         [Parameter]

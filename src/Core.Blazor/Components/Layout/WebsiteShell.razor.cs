@@ -2,36 +2,36 @@ using System;
 using System.Threading.Tasks;
 using Core.Blazor.Services;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Core.Blazor.Components.Layout
 {
     public class WebsiteShell : ComponentBase
     {
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "div");
-            __builder.AddAttribute(1, "class", "core-website-shell");
-            __builder.OpenComponent<Core.Blazor.Components.Layout.MarketingHeader>(2);
-            __builder.AddComponentParameter(3, "Logo", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(Logo));
-            __builder.AddComponentParameter(4, "Navigation", Navigation);
-            __builder.CloseComponent();
-            __builder.AddMarkupContent(5, "\n    ");
-            __builder.OpenElement(6, "main");
-            __builder.AddAttribute(7, "class", "website-content");
-            __builder.AddContent(8, ChildContent);
-            __builder.CloseElement();
-            __builder.AddMarkupContent(9, "\n    ");
-            __builder.OpenComponent<Core.Blazor.Components.Layout.MarketingFooter>(10);
-            __builder.CloseComponent();
-            __builder.AddMarkupContent(11, "\n    ");
-            __builder.OpenComponent<Core.Blazor.Components.Layout.PoweredByFooter>(12);
-            __builder.AddComponentParameter(13, "ProductArea", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(ProductArea));
-            __builder.CloseComponent();
-            __builder.CloseElement();
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "class", "core-website-shell");
+            builder.OpenComponent<MarketingHeader>(2);
+            builder.AddComponentParameter(3, "Logo", Logo);
+            builder.AddComponentParameter(4, "Navigation", Navigation);
+            builder.CloseComponent();
+            builder.AddMarkupContent(5, "\n    ");
+            builder.OpenElement(6, "main");
+            builder.AddAttribute(7, "class", "website-content");
+            builder.AddContent(8, ChildContent);
+            builder.CloseElement();
+            builder.AddMarkupContent(9, "\n    ");
+            builder.OpenComponent<MarketingFooter>(10);
+            builder.CloseComponent();
+            builder.AddMarkupContent(11, "\n    ");
+            builder.OpenComponent<PoweredByFooter>(12);
+            builder.AddComponentParameter(13, "ProductArea", ProductArea);
+            builder.CloseComponent();
+            builder.CloseElement();
         }
 
-        #pragma warning restore 1998
         [Parameter]
         public RenderFragment Navigation { get; set; }
         [Parameter]
