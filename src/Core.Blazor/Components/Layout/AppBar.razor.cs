@@ -175,9 +175,9 @@ public partial class AppBar
         }
     }
 
-    private string DisplayTenantName => string.IsNullOrWhiteSpace(TenantName) ? "Tenant" : TenantName!;
+    private string DisplayTenantName => string.IsNullOrWhiteSpace(TenantName) ? "Tenant" : TenantName;
 
-    private string DisplayUserName => string.IsNullOrWhiteSpace(UserName) ? "Account" : UserName!;
+    private string DisplayUserName => string.IsNullOrWhiteSpace(UserName) ? "Account" : UserName;
 
     private static bool HasChildren(PortalTopMenuItem item) =>
         item.Items is not null && item.Items.Count > 0;

@@ -83,7 +83,7 @@ public static class PortalBuilderExtensions
         {
             var opts = sp.GetService<IOptions<TenantThemeOptions>>()?.Value;
             if (!string.IsNullOrEmpty(opts?.BaseAddress))
-                client.BaseAddress = new Uri(opts!.BaseAddress!);
+                client.BaseAddress = new Uri(opts.BaseAddress);
         });
         services.AddScoped<ITenantThemeService, TenantThemeService>();
         return services;
@@ -105,7 +105,7 @@ public static class PortalBuilderExtensions
         {
             var opts = sp.GetService<IOptions<UserAccessibilityOptions>>()?.Value;
             if (!string.IsNullOrEmpty(opts?.BaseAddress))
-                client.BaseAddress = new Uri(opts!.BaseAddress!);
+                client.BaseAddress = new Uri(opts.BaseAddress);
         });
         services.AddScoped<IUserAccessibilityService, UserAccessibilityService>();
         return services;

@@ -1,4 +1,5 @@
 using System.Text;
+using Core.Api.Clients;
 using Core.Blazor.Configuration;
 using Core.Blazor.Services;
 using Core.Logging;
@@ -23,7 +24,7 @@ public static class ServiceCollectionExtensions
     /// </summary>
     /// <param name="services">The service collection</param>
     /// <param name="options">Bound <see cref="BlazorAuthOptions"/> (client + JWT); lets apps supply secrets from User Secrets or env
-    /// without wiring <see cref="Core.Api.Clients.AuthApiClient"/> registration separately.</param>
+    /// without wiring <see cref="AuthApiClient"/> registration separately.</param>
     public static IServiceCollection AddBlazorAuthentication(
         this IServiceCollection services,
         BlazorAuthOptions options)
@@ -33,14 +34,14 @@ public static class ServiceCollectionExtensions
         var apiKey = o.ApiKey ?? "default-api-key";
 
         // Register HttpClient for AuthApiClient
-        services.AddHttpClient<Core.Api.Clients.AuthApiClient>(client =>
+        services.AddHttpClient<AuthApiClient>(client =>
         {
             client.BaseAddress = apiBase;
             client.DefaultRequestHeaders.Add("X-API-Key", apiKey);
         });
 
         var secretKey = o.JwtSecretKey
-            ?? throw new System.InvalidOperationException(
+            ?? throw new InvalidOperationException(
                 "JWT SecretKey not configured (set BlazorAuth:JwtSecretKey or bind BlazorAuthOptions from config).");
         var issuer = o.JwtIssuer ?? "core.api";
         var audience = o.JwtAudience ?? "core.api";

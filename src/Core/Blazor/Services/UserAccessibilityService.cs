@@ -87,7 +87,7 @@ public sealed class UserAccessibilityService : IUserAccessibilityService
             try
             {
                 // Relative path off HttpClient.BaseAddress, consistent with tenant theme HTTP calls
-                var path = _options.PreferencesEndpointPath!.TrimStart('/');
+                var path = _options.PreferencesEndpointPath.TrimStart('/');
                 var response = await _httpClient.GetAsync(path, cancellationToken);
                 if (response.IsSuccessStatusCode)
                 {
