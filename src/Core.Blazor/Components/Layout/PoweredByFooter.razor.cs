@@ -61,7 +61,7 @@ namespace Core.Blazor.Components.Layout
         [Parameter]
         public bool ShowPoweredByLine { get; set; } = true;
         [Parameter]
-        public string PlatformName { get; set; } = "OfferRunner";
+        public string PlatformName { get; set; } = "";
         [Parameter]
         public string PlatformUrl { get; set; } = "https://offerrunner.example";
         [Parameter]
